@@ -1,0 +1,8 @@
+/// <summary>
+/// A prize with the weighted list it is picked from.
+/// </summary>
+public class PrizeModel
+{
+    public WeightItem prize;
+    public WeightList items;
+}

@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using UnityEngine;
+
+public class SaveController : ISaveCommand
+{
+    public void Save<T>(string key, T value)
+    {
+        BinaryFormatter binaryFormatter = new BinaryFormatter();
+        MemoryStream memoryStream = new MemoryStream();
+        try
+        {
+            binaryFormatter.Serialize(memoryStream, value);
+            string str = Convert.ToBase64String(memoryStream.ToArray());
+            PlayerPrefs.SetString(key, str);
+        }
+        finally
+        {
+            memoryStream.Close();
+        }
+    }
+
+    public bool Load<T>(string key, out T value)
+    {
+        value = default(T);
+        bool result;
+        if (PlayerPrefs.HasKey(key))
+        {
+            string @string = PlayerPrefs.GetString(key);
+            BinaryFormatter binaryFormatter = new BinaryFormatter();
+            byte[] buffer = Convert.FromBase64String(@string);
+            MemoryStream memoryStream = new MemoryStream(buffer);
+            try
+            {
+                value = (T)((object)binaryFormatter.Deserialize(memoryStream));
+                result = true;
+            }
+            finally
+            {
+                memoryStream.Close();
+            }
+        }
+        else
+        {
+            result = false;
+        }
+        return result;
+    }
+}

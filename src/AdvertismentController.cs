@@ -1,5 +1,4 @@
 using Heyzap;
-using strange.extensions.signal.impl;
 
 /// <summary>
 /// Central ad state for the game: one model holds the no-ads flag, cooldowns and next-allowed
@@ -440,8 +439,8 @@ public class AdvertismentController : IAdvertismentData, IAdvertismentCommand, I
             AdvertismentConfig config = ConfigData.GetAdvertismentConfig();
             var adsFrequency = config.AdsFrequency;
             var interTime = config.InterstitialCooldown;
-            // The incentivized cooldown is seeded from the interstitial cooldown value here.
-            var intentTime = config.InterstitialCooldown;
+            // The incentivized cooldown is seeded from the config's IncentivizedCooldown value.
+            var intentTime = config.IncentivizedCooldown;
 
             advertismentModel = new AdvertismentModel();
             advertismentModel.frequency = adsFrequency;

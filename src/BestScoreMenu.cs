@@ -1,4 +1,3 @@
-using strange.extensions.pool.api;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;

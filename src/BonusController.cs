@@ -1,5 +1,4 @@
 using UnityEngine;
-using strange.extensions.signal.impl;
 
 /// <summary>
 /// Timed free gift: after each cooldown, one weighted random item is given as candy or a character.

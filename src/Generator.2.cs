@@ -209,15 +209,3 @@ public abstract class Generator<T> : Generator where T : MonoBehaviour
   }
   #endregion Editor
 }
-
-/// <summary>
-/// Non-generic base so callers can hold any generator without its item type. The defaults do
-/// nothing.
-/// </summary>
-public class Generator : MonoBehaviour
-{
-  public virtual void StartGenerate(){}
-  public virtual void StopGenerate(){}
-  public virtual void StartQueue(){}
-  public virtual void StopQueue(){}
-}

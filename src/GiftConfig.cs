@@ -11,7 +11,7 @@ public class GiftConfig : ScriptableObject
     [ContextMenu("Remove First")]
     public void RemoveFirst()
     {
-        int length = items.Length;
+        int length = this.items.Length;
         // Needs at least one entry. The local shadows the field, so the copy reads through
         // this.items.
         WeightItem[] items = new WeightItem[length - 1];

@@ -11,7 +11,7 @@ public class PrizeConfig : ScriptableObject
     [ContextMenu("Remove First")]
     public void RemoveFirst()
     {
-        int length = items.Length;
+        int length = this.items.Length;
         // Needs at least one entry. Builds an array one shorter and swaps it in, keeping the order
         // of the rest.
         WeightItem[] items = new WeightItem[length - 1];

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 #if UNITY_ANDROID
 
 using GooglePlayGames;
-using GooglePlayGames.BasicApi;
 using GooglePlayGames.Native;
 using strange.extensions.context.api;
 

@@ -1,0 +1,11 @@
+using System;
+
+[Serializable]
+public class GiftModel
+{
+	public int multiplier;
+	[NonSerialized]
+	public WeightItem gift;
+	[NonSerialized]
+	public WeightList items;
+}

@@ -1,0 +1,4 @@
+public interface IStatsCommand {
+	void AppsFlyerData(string json);
+	void PurchaseAttempt(string name, string type, string purchaseID);
+}

@@ -1,0 +1,16 @@
+public enum MenuState {
+	Main,
+	Game,
+	Lose,
+	Pause,
+	BestScore,
+	Bonus,
+	BonusReward,
+	Character,
+	Gift,
+	GiftReward,
+	Location,
+	Prize,
+	PrizeReward,
+	Settings,
+}

@@ -1,0 +1,15 @@
+public enum SoundState {
+	Click,
+	Display,
+	Slide,
+	GameStart,
+	GameOver,
+	BestScore,
+	Chimney,
+	Candy,
+	Lepricon,
+	Gift,
+	Prize,
+	Reward,
+	RewardedVideo,
+}

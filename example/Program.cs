@@ -29,7 +29,7 @@ public class Host
 	public MenuManager Manager { get; private set; }
 
 	/// <summary>
-	/// A fresh engine, the save in prefsFile, the scene built and started as the engine loads it.
+	/// A fresh engine, the save in prefsFile and the scene built; the first frame starts it.
 	/// </summary>
 	public void Start(string prefsFile, int seed)
 	{
@@ -37,7 +37,6 @@ public class Host
 		Engine.PrefsFile = prefsFile;
 		UnityEngine.Random.InitState(seed);
 		Manager = Scene.Build();
-		Frames(1);
 	}
 
 	public void Frames(int count)
@@ -195,8 +194,10 @@ public class Host
 
 	private bool CheckAim(GameMenu game)
 	{
+		// A tap drops nothing while the last drop cools down or a tutorial step is still to come, and
+		// the player waits for the gift in the air to land.
 		CharacterView character = Scene.Get<CharacterView>(game, "character");
-		if (character == null)
+		if (character == null || Scene.Get<bool>(game, "gift") || Scene.Get<bool>(game, "tutorial") || Scene.Get<Transform>(game, "giftRoot").childCount > 0)
 		{
 			return false;
 		}
@@ -257,6 +258,7 @@ public class Host
 		string prefsFile = args.Length > 0 ? args[0] : "save.prefs";
 		Host host = new Host(Console.Out, true);
 		host.Start(prefsFile, 7);
+		host.Frames(1);
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{

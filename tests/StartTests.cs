@@ -1,17 +1,12 @@
-using System.IO;
-using UnityEngine;
 using Xunit;
 
-public class StartTests
+public class StartTests : Play
 {
 	[Fact]
 	public void StartShowsLocationAndMain()
 	{
-		StringWriter output = new StringWriter();
-		Host host = new Host(output, false);
-		host.Start(Path.GetTempFileName(), 7);
-		host.Wait(1f);
-		host.Show();
-		Assert.Contains("[Main]", output.ToString());
+		string shown = Run("wait 1", "show");
+		Assert.Contains("[Location]", shown);
+		Assert.Contains("[Main]", shown);
 	}
 }

@@ -84,7 +84,7 @@ namespace strange.extensions.mediation.impl
 {
 	public class View : MonoBehaviour
 	{
-		bool registered;
+		[System.NonSerialized] bool registered;
 
 		void Awake() { Register(); }
 

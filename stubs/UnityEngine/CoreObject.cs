@@ -41,9 +41,9 @@ namespace UnityEngine
 
 	public sealed class GameObject : Object
 	{
-		[NonSerialized] internal readonly List<Component> components = new List<Component>();
-		[NonSerialized] internal bool asset;
-		[NonSerialized] internal bool active = true;
+		internal readonly List<Component> components = new List<Component>();
+		internal bool asset;
+		internal bool active = true;
 
 		public GameObject(string name)
 		{

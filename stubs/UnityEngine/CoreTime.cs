@@ -9,7 +9,8 @@ namespace UnityEngine
 		public static float timeScale { get; set; } = 1f;
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float unscaledTime { get; internal set; }
-		internal static double time;
+		internal static double now;
+		public static float time => (float)now;
 	}
 
 	public enum KeyCode

@@ -43,7 +43,7 @@ namespace UnityEngine
 			pressed = new HashSet<KeyCode>();
 			keysDown = new HashSet<KeyCode>();
 			frame = 0;
-			Time.time = 0;
+			Time.now = 0;
 			Time.deltaTime = 0f;
 			Time.unscaledTime = 0f;
 			Time.unscaledDeltaTime = 0f;
@@ -104,7 +104,7 @@ namespace UnityEngine
 		{
 			frame++;
 			Time.deltaTime = seconds * Time.timeScale;
-			Time.time += Time.deltaTime;
+			Time.now += Time.deltaTime;
 			Time.unscaledDeltaTime = seconds;
 			Time.unscaledTime += seconds;
 			keysDown = pressed;
@@ -132,14 +132,14 @@ namespace UnityEngine
 			foreach (Coroutine c in coroutines.ToArray())
 			{
 				if (!c.done && (c.wait == Coroutine.Wait.Routine ? c.other.done
-					: c.wait != Coroutine.Wait.EndOfFrame && frame > c.frame && (c.wait == Coroutine.Wait.Frame || Time.time + 1e-5 >= c.at)))
+					: c.wait != Coroutine.Wait.EndOfFrame && frame > c.frame && (c.wait == Coroutine.Wait.Frame || Time.now + 1e-5 >= c.at)))
 				{
 					Resume(c);
 				}
 			}
 			foreach (Invocation call in invocations.ToArray())
 			{
-				if (frame > call.frame && Time.time + 1e-5 >= call.at)
+				if (frame > call.frame && Time.now + 1e-5 >= call.at)
 				{
 					invocations.Remove(call);
 					Send(call.owner, call.method);
@@ -296,7 +296,7 @@ namespace UnityEngine
 			c.wait = current is WaitForSeconds ? Coroutine.Wait.Seconds
 				: current is WaitForEndOfFrame ? Coroutine.Wait.EndOfFrame
 				: c.other != null ? Coroutine.Wait.Routine : Coroutine.Wait.Frame;
-			c.at = current is WaitForSeconds w ? Time.time + w.seconds : 0;
+			c.at = current is WaitForSeconds w ? Time.now + w.seconds : 0;
 		}
 
 		static void End(Coroutine c)
@@ -318,7 +318,7 @@ namespace UnityEngine
 
 		internal static void AddInvoke(MonoBehaviour mb, string method, float delay)
 		{
-			invocations.Add(new Invocation { owner = mb, method = method, at = Time.time + delay, frame = frame });
+			invocations.Add(new Invocation { owner = mb, method = method, at = Time.now + delay, frame = frame });
 		}
 
 		static void Triggers()

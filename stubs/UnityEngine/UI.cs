@@ -81,6 +81,13 @@ namespace UnityEngine.UI
 			velocity *= (float)Math.Pow(0.135, dt);
 			velocity = new Vector2(Math.Abs(velocity.x) < 1f ? 0f : velocity.x, Math.Abs(velocity.y) < 1f ? 0f : velocity.y);
 			content.anchoredPosition += velocity * dt;
+			// Inertia ends at the content's bounds, where the engine's movement types hold it.
+			float position = horizontalNormalizedPosition;
+			if (position < 0f || position > 1f)
+			{
+				horizontalNormalizedPosition = Mathf.Clamp01(position);
+				velocity = new Vector2(0f, velocity.y);
+			}
 		}
 	}
 }

@@ -13,9 +13,8 @@ public class AdsTests : Play
 	/// </summary>
 	private static void Prepare(int interstitialTime = Past, int incentivizedTime = Past)
 	{
-		SaveController save = new SaveController();
-		save.Save("GameModel", new GameModel { tutorial = false });
-		save.Save("AdvertismentModel", new AdvertismentModel { frequency = 2, interstitialCooldown = 10, incentivizedCooldown = 20, interstitialTime = interstitialTime, incentivizedTime = incentivizedTime });
+		SkipTutorial();
+		new SaveController().Save("AdvertismentModel", new AdvertismentModel { frequency = 2, interstitialCooldown = 10, incentivizedCooldown = 20, interstitialTime = interstitialTime, incentivizedTime = incentivizedTime });
 	}
 
 	private string Finish(string start)
@@ -85,7 +84,7 @@ public class AdsTests : Play
 	[InlineData(1000, 0, false, true)]
 	public void FreshInstallSeedsCooldownsFromConfig(int interstitialCooldown, int incentivizedCooldown, bool interstitial, bool video)
 	{
-		new SaveController().Save("GameModel", new GameModel { tutorial = false });
+		SkipTutorial();
 		AdvertismentConfig config = Resources.Load<DataConfig>("DataConfig").Advertisment;
 		Scene.Fill(config, ("interstitialCooldown", interstitialCooldown), ("incentivizedCooldown", incentivizedCooldown));
 		Run("wait 1");

@@ -14,7 +14,7 @@ static class Given
 
 	public static void Player(int best = 0, int total = 0, int candy = 0)
 	{
-		new SaveController().Save("GameModel", new GameModel { tutorial = false });
+		Play.SkipTutorial();
 		new SaveController().Save("PlayerModel", new PlayerModel { bestScore = best, totalScore = total, candy = candy });
 	}
 

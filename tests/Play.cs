@@ -48,6 +48,14 @@ public abstract class Play : IDisposable
 		Host.Start(prefsFile, 7);
 	}
 
+	/// <summary>
+	/// A save whose tutorial is done, so the next start plays plain runs.
+	/// </summary>
+	internal static void SkipTutorial()
+	{
+		new SaveController().Save("GameModel", new GameModel { tutorial = false });
+	}
+
 	protected T Menu<T>(MenuState state) where T : Menu
 	{
 		return (T)Host.GetMenu(state);

@@ -7,11 +7,6 @@ public class RunTests : Play
 {
 	private GameMenu Game => Menu<GameMenu>(MenuState.Game);
 
-	private static void SkipTutorial()
-	{
-		new SaveController().Save("GameModel", new GameModel { tutorial = false });
-	}
-
 	private static int Count(string text, params string[] lines)
 	{
 		return text.Split('\n').Count(line => lines.Contains(line.Trim()));

@@ -12,7 +12,7 @@ public class SaveTests : Play
 	[Fact]
 	public void ProgressIsFoundByTheNextStart()
 	{
-		new SaveController().Save("GameModel", new GameModel { tutorial = false });
+		SkipTutorial();
 		AndroidInAppPurchaseManager.MarkPaidForTest(Scene.ElfProduct);
 		Run("wait 1", "click Main StartGame", "wait 0.5", "aim", "wait 1", "click Game Gift", "wait 1", "click BestScore DisplayMain", "wait 1");
 		Run("click Main DisplayCharacter", "wait 1", "click Character Buy elf", "wait 1", "click Character Buy elf", "wait 1", "back", "wait 1", "click Pause Mute", "click Pause DisplayMain", "wait 1");

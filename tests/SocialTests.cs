@@ -6,11 +6,6 @@ using Xunit;
 
 public class SocialTests : Play
 {
-	private static void NoTutorial()
-	{
-		new SaveController().Save("GameModel", new GameModel { tutorial = false });
-	}
-
 	private string Finish(string start)
 	{
 		return Run("click " + start, "wait 0.5", "click Game Gift", "wait 1");
@@ -21,7 +16,7 @@ public class SocialTests : Play
 	[Fact]
 	public void SettingsMuteRateHelpAndBack()
 	{
-		NoTutorial();
+		SkipTutorial();
 		Run("wait 1", "click Main DisplaySettings", "wait 1");
 		Assert.DoesNotContain("[sound] click", Run("click Settings Mute", "click Settings RateUs", "wait 1"));
 		Assert.Equal("sound-off", SoundIcon);
@@ -59,7 +54,7 @@ public class SocialTests : Play
 	[InlineData("no")]
 	public void RateUsAsksAfterRunsThenWaitsOrStops(string answer)
 	{
-		NoTutorial();
+		SkipTutorial();
 		Run("wait 1");
 		Assert.DoesNotContain("[dialog]", Finish("Main StartGame"));
 		Assert.Contains("[dialog]", Finish("Lose Restart"));
@@ -78,7 +73,7 @@ public class SocialTests : Play
 	[Fact]
 	public void RateUsCountsFinishedRunsOfThisStart()
 	{
-		NoTutorial();
+		SkipTutorial();
 		Scene.Set(Resources.Load<DataConfig>("DataConfig").Social, "rateCooldown", 0);
 		Run("wait 1", "click Main StartGame", "wait 0.5", "click Game Gift", "wait 1");
 		Restart();
@@ -93,7 +88,7 @@ public class SocialTests : Play
 	[Fact]
 	public void ScoresAndAchievementsReachPlayGames()
 	{
-		NoTutorial();
+		SkipTutorial();
 		AndroidInAppPurchaseManager.MarkPaidForTest(Scene.ElfProduct);
 		Assert.Contains("[social] signed in", Run("wait 1"));
 		string run = Run("click Main StartGame", "wait 0.5", "aim", "wait 1", "click Game Gift", "wait 1");

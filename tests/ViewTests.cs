@@ -10,7 +10,7 @@ public class ViewTests : Play
 	[Fact]
 	public void SceneryShowsTheSelectedLocationAndMovesWithTheRun()
 	{
-		new SaveController().Save("GameModel", new GameModel { tutorial = false });
+		SkipTutorial();
 		Run("wait 1");
 		LocationMenu location = Menu<LocationMenu>(MenuState.Location);
 		Image sky = Scene.Get<Image>(location, "sky");

@@ -50,6 +50,12 @@ public class BonusController : IBonusData, IBonusCommand, IBonusListener
         return cooldown;
     }
 
+    public int GetBonusTimeLeft()
+    {
+        int result = this.bonusModel.time - this.GetUnixTime();
+        return result;
+    }
+
     public string GetTitle()
     {
         return this.bonusModel.bonus.Title;

@@ -75,11 +75,9 @@ public class BonusMenu : Menu {
 
             Boolean isBonus = BonusData.CheckBonusTime();
             if (!isBonus) {
-                // The reminder is scheduled only when no gift is waiting, and the cooldown is read
-                // after UpdateBonusTime so the delay matches the refreshed time.
-                BonusCommand.UpdateBonusTime();
-
-                Int32 cooldown = BonusData.GetBonusCooldown();
+                // The reminder is scheduled only when no gift is waiting, for the time the gift is
+                // due; the gift time itself is left as it is.
+                Int32 cooldown = BonusData.GetBonusTimeLeft();
                 String title = "Santa Madness";
                 String message = "Ho Ho Ho! Get your gift from Santa!";
                 NotificationCommand.LocalNotification(title, message, cooldown);
@@ -95,9 +93,7 @@ public class BonusMenu : Menu {
 
         Boolean isBonus = BonusData.CheckBonusTime();
         if (!isBonus) {
-            BonusCommand.UpdateBonusTime();
-
-            Int32 cooldown = BonusData.GetBonusCooldown();
+            Int32 cooldown = BonusData.GetBonusTimeLeft();
             String title = "Santa Madness";
             String message = "Ho Ho Ho! Get your gift from Santa!";
             NotificationCommand.LocalNotification(title, message, cooldown);

@@ -90,8 +90,10 @@ public abstract class Generator<T> : Generator where T : MonoBehaviour
       yield return new WaitForSeconds(rate);
     }
     
-    // Random generation takes over once the last queued item has spawned.
-    StartGenerate();
+    // Random generation takes over once the last queued item has spawned; the acceleration
+    // routine started with the queue keeps running.
+    IEnumerator generateRoutine = GenerateRoutine();
+    StartCoroutine(generateRoutine);
   }
 
   private IEnumerator GenerateRoutine()

@@ -13,6 +13,7 @@ public interface IBonusData {
 	string GetBonusType();
 	int GetBonusCount();
 	int GetBonusCooldown();
+	int GetBonusTimeLeft();
 	string GetTitle();
 	Sprite GetIcon();
 	bool CheckBonusTime();

@@ -60,7 +60,7 @@ public class MenuManager : ContextView
     private void Update()
     {
         // Escape (the Android back key) goes to the top menu only.
-        if (Input.GetKeyDown(KeyCode.Escape))
+        if (active && Input.GetKeyDown(KeyCode.Escape))
         {
             IMenu menu = MenuData.GetMenu();
             if (menu != null)

@@ -10,9 +10,7 @@ public class RopeView : MonoBehaviour
         Vector3 start = transform.position;
         Vector3 end = point.position;
         Vector3 delta = end - start;
-        // Atan of y/x ignores the sign of x, so points to the left give the same angle as to the
-        // right; x of zero gives a vertical rope.
-        float angle = Mathf.Atan(delta.y / delta.x);
+        float angle = Mathf.Atan2(delta.y, delta.x);
         float euler = angle * Mathf.Rad2Deg;
         rope.eulerAngles = new Vector3(0, 0, euler);
         // Length is scaled by 10 from world distance to rope width.

@@ -61,6 +61,7 @@ public class ScrollView : MonoBehaviour, IEventSystemHandler, IBeginDragHandler,
         int index = this.GetIndex();
         Transform child = this.scrollRect.content.GetChild(index);
         GameObject gameObject = child.gameObject;
+        child.SetParent(null);
         UnityEngine.Object.Destroy(gameObject);
         this.Center();
     }
@@ -110,7 +111,7 @@ public class ScrollView : MonoBehaviour, IEventSystemHandler, IBeginDragHandler,
         int index = this.GetIndex();
         float step = this.GetStep();
         float from = this.GetPosition();
-        float to = (float)index * step;
+        float to = (index > 0) ? (float)index * step : 0f;
         float delta = to - from;
         float value = 0f;
         while (value < 1f)

@@ -109,12 +109,14 @@ public class ShareController : IShareData, IShareCommand, IShareListener
     {
         Texture2D screenshot = this.GetScreenshot();
         this.ShareMedia(screenshot);
+        UnityEngine.Object.Destroy(screenshot);
     }
 
     public void ShareScreenshot(string message)
     {
         Texture2D screenshot = this.GetScreenshot();
         this.ShareMedia(message, screenshot);
+        UnityEngine.Object.Destroy(screenshot);
     }
 
     public void ShareMedia(string message)

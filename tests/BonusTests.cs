@@ -19,7 +19,7 @@ public class BonusTests : Play
 		new SaveController().Save("BonusModel", new BonusModel());
 		Assert.Contains("[Bonus] Title \"Your free gift is here!\"", Run("wait 1", "show"));
 		Assert.Contains("[BonusReward] title \"Snowman\"", Run("click Bonus Open", "wait 1", "show"));
-		Assert.Contains("[notify] #1 in 60 s", Run("focus off"));
+		Assert.Matches(@"\[notify\] #1 in (59|60) s", Run("focus off"));
 		string back = Run("focus on", "wait 1", "show");
 		Assert.Contains("[notify] cancel all (1)", back);
 		Assert.DoesNotContain("[Bonus]", back);
@@ -35,6 +35,17 @@ public class BonusTests : Play
 		string back = Run("focus off", "focus on", "wait 1", "show");
 		Assert.DoesNotContain("[notify] #", back);
 		Assert.Contains("[Bonus]", back);
+	}
+
+	[Fact]
+	public void LeavingWhileTheGiftCoolsDownKeepsItsTimeAndRemindsWhenItIsDue()
+	{
+		Given.Player();
+		int due = Now + 30;
+		new SaveController().Save("BonusModel", new BonusModel { time = due });
+		string away = Run("wait 1", "focus off", "quit");
+		Assert.Equal(due, SavedTime());
+		Assert.Matches(@"\[notify\] #1 in (29|30) s", away);
 	}
 
 	[Theory]

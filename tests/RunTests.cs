@@ -169,6 +169,17 @@ public class RunTests : Play
 		Assert.Equal(speed, Scene.Get<float>(houses, "speed"));
 	}
 
+	[Fact]
+	public void TutorialHousesSpeedUpAtTheSameRateOnceTheQueueIsSpent()
+	{
+		Run("wait 1", "click Main StartGame", "wait 4", "click Game Gift", "wait 0.1");
+		Generator houses = Scene.Get<List<Generator>>(Game, "generators")[0];
+		float speed = Scene.Get<float>(houses, "speed");
+		Run("wait 1");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(300f * 0.02f, Scene.Get<float>(houses, "speed") - speed, 1);
+	}
+
 	[Theory]
 	[InlineData(1f, true, "C Cc C - Cc C")]
 	[InlineData(0f, true, "- - C - - C")]

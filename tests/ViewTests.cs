@@ -61,6 +61,23 @@ public class ViewTests : Play
 		Assert.Equal(1f, rect.horizontalNormalizedPosition, 3);
 	}
 
+	[Fact]
+	public void ScrollSnapsToAnItemLeftAfterEachRemovalDownToTheLastOne()
+	{
+		Run("wait 1", "click Main DisplayCharacter", "wait 1");
+		ScrollView scroll = Scene.Get<ScrollView>(Menu<CharacterMenu>(MenuState.Character), "characterScroll");
+		ScrollRect rect = scroll.GetComponent<ScrollRect>();
+		rect.content.anchoredPosition -= new Vector2(180f, 0f);
+		scroll.OnEndDrag(new PointerEventData());
+		Run("wait 0.5");
+		scroll.RemoveItem();
+		Run("wait 0.5");
+		Assert.Equal(0f, rect.horizontalNormalizedPosition, 3);
+		scroll.RemoveItem();
+		Run("wait 0.5");
+		Assert.Equal((1, 0f), (rect.content.childCount, rect.horizontalNormalizedPosition));
+	}
+
 	private static float Size(CharacterItem item)
 	{
 		return Scene.Get<RectTransform>(item, "contentContainer").sizeDelta.x;
@@ -99,6 +116,10 @@ public class ViewTests : Play
 		RectTransform line = Scene.Get<RectTransform>(rope, "rope");
 		Assert.Equal(53.13f, line.eulerAngles.z, 2);
 		Assert.Equal((500f, 4f), (line.sizeDelta.x, line.sizeDelta.y));
+
+		((RectTransform)rope.transform).anchoredPosition = new Vector2(30f, -40f);
+		Host.Frames(1);
+		Assert.Equal(126.87f, line.eulerAngles.z, 2);
 	}
 
 	[Fact]

@@ -112,7 +112,7 @@ namespace UnityEngine
 		public static float Clamp01(float value) => Clamp(value, 0f, 1f);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static int RoundToInt(float f) => (int)Math.Round(f);
-		public static float Atan(float f) => (float)Math.Atan(f);
+		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
 	}
 
 	public static class Random

@@ -168,7 +168,7 @@ public abstract class Generator<T> : Generator where T : MonoBehaviour
       yield return null;
     }
 
-    Destroy(item.gameObject);
+    Destroy(item);
   }
 
   private IEnumerator AccelerationRoutine()
@@ -185,8 +185,8 @@ public abstract class Generator<T> : Generator where T : MonoBehaviour
 
   private T CreateItem()
   {
-    T pickup = Generate();
-    return pickup;
+    T item = Generate();
+    return item;
   }
 
   private void RemoveItem(T item)

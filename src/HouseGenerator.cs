@@ -23,8 +23,8 @@ public class HouseGenerator : Generator<HouseView>
   /// </summary>
   private bool chimneyTime;
 
-  private float chimneyWeight;
-  private float candyWeight;
+  private float chimneyRoll;
+  private float candyRoll;
   
   private int chimneyCount;
   private int emptyCount;
@@ -83,7 +83,7 @@ public class HouseGenerator : Generator<HouseView>
 
   private bool CheckChimney()
   {
-    bool chimneyChanceBool = (chimneyWeight <= chimneyChance);
+    bool chimneyChanceBool = (chimneyRoll <= chimneyChance);
     bool chimneyValueBool = (chimneyCount < chimneyValue);
     bool emptyValueBool = (emptyCount < emptyValue);
     // A chimney needs a winning roll and a streak under chimneyValue, or it is forced once
@@ -95,15 +95,15 @@ public class HouseGenerator : Generator<HouseView>
   private bool CheckCandy()
   {
     bool hasChimney = CheckChimney();
-    bool hasChance = (candyWeight <= candyChance);
+    bool hasChance = (candyRoll <= candyChance);
     // At least candyValue houses must have passed since the last candy.
     bool hasValue = (candyCount >= candyValue);
-    return ((hasChimney) && (hasChance) && (hasValue));
+    return hasChimney && hasChance && hasValue;
   }
 
   private bool CheckTime()
   {
-    return ((chimneyTime));
+    return chimneyTime;
   }
 
   private IEnumerator TimeRoutine()
@@ -117,8 +117,8 @@ public class HouseGenerator : Generator<HouseView>
   {
     // Rolled once per house. Generate reuses these rolls, so the prefab filter and the decorations
     // agree.
-    candyWeight = Random.value;
-    chimneyWeight = Random.value;
+    candyRoll = Random.value;
+    chimneyRoll = Random.value;
     
     List<HouseView> prefabs = this.prefabs;
     
@@ -141,7 +141,7 @@ public class HouseGenerator : Generator<HouseView>
     }
     
     // Each filter must leave at least one prefab; indexing an empty list throws.
-    int total = Random.Range(0, prefabs.Count);
-    return prefabs[total];
+    int index = Random.Range(0, prefabs.Count);
+    return prefabs[index];
   }
 }

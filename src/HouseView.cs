@@ -88,8 +88,8 @@ public class HouseView : View
     
     ChimneyMount mount = GetChimneyMount();
 
-    int total = Random.Range(0, mount.Chimneys.Length);
-    ChimneyView chimneyPrefab = mount.Chimneys[total];
+    int index = Random.Range(0, mount.Chimneys.Length);
+    ChimneyView chimneyPrefab = mount.Chimneys[index];
 
     int rootCount = 0;
     foreach (RectTransform root in mount.Roots)
@@ -119,10 +119,10 @@ public class HouseView : View
   
     CandyMount mount = GetCandyMount();
 
-    int total = Random.Range(0, mount.Candies.Length);
+    int index = Random.Range(0, mount.Candies.Length);
     int root = Random.Range(0, mount.Roots.Length);
     
-    CandyView prefab = mount.Candies[total];
+    CandyView prefab = mount.Candies[index];
     RectTransform roof = mount.Roots[root];
     
     candy = Instantiate(prefab);
@@ -135,27 +135,27 @@ public class HouseView : View
     
     float value = chimneyWeight.Evaluate(Random.value);
     // The curve maps a uniform roll to a fraction of the list, shaping which mounts are common.
-    int count = (int)(total * value);
+    int index = (int)(total * value);
     
     // A curve value of 1 would give total. With 4 mounts, 0.6 gives index 2 and 1.0 gives 4,
     // clamped to 3.
-    if (count >= total)
+    if (index >= total)
     {
-      count = (total-1);
+      index = (total-1);
     }
     
-    return (chimneyMounts[count]);
+    return (chimneyMounts[index]);
   }
   
   private CandyMount GetCandyMount()
   {
     // Scaled by Count-1, so a value of 1 maps to the last mount and the index stays in range.
-    int total = (candyMounts.Count-1);
+    int lastIndex = (candyMounts.Count-1);
     
     float value = candyWeight.Evaluate(Random.value);
-    int count = (int)(total * value);
+    int index = (int)(lastIndex * value);
     
-    return (candyMounts[count]);
+    return (candyMounts[index]);
   }
 
   private void Awake()
@@ -208,7 +208,7 @@ public class HouseView : View
       float lerp = curve.Evaluate(value);
       
       Vector2 sizeDelta = (from + (delta * lerp));
-      rectTransform.sizeDelta = (sizeDelta);
+      rectTransform.sizeDelta = sizeDelta;
 
       yield return null;
     }

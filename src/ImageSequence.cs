@@ -54,8 +54,7 @@ public class ImageSequence : MonoBehaviour
     [ContextMenu("Sort")]
     public void Sort()
     {
-        Comparison<Sprite> compare = new Comparison<Sprite>(Compare);
-        Array.Sort(sequence, compare);
+        Array.Sort(sequence, Compare);
     }
 
     private int Compare(Sprite x, Sprite y)

@@ -101,7 +101,7 @@ public class LepriconGenerator : Generator
     {
         // The new instance replaces the field; RemoveLepricon must have run first or the old one
         // stays in the scene.
-        lepricon = Instantiate(lepriconPrefab) as LepriconView;
+        lepricon = Instantiate(lepriconPrefab);
         lepricon.transform.SetParent(transform, false);
     }
 

@@ -12,16 +12,16 @@ public class PageView : MonoBehaviour
 
     public void AddPage()
     {
-        Image Image = UnityEngine.Object.Instantiate<Image>(this.pagePrefab);
-        Image.transform.SetParent(this.pageContainer, false);
-        this.pages.Add(Image);
+        Image page = Instantiate(this.pagePrefab);
+        page.transform.SetParent(this.pageContainer, false);
+        this.pages.Add(page);
     }
 
     public void RemovePage(int index)
     {
-        Image Image = this.pages[index];
-        this.pages.Remove(Image);
-        UnityEngine.Object.Destroy(Image.gameObject);
+        Image page = this.pages[index];
+        this.pages.Remove(page);
+        UnityEngine.Object.Destroy(page.gameObject);
     }
 
     public void SelectPage(int index)
@@ -29,9 +29,9 @@ public class PageView : MonoBehaviour
         int count = this.pages.Count;
         for (int i = 0; i < count; i++)
         {
-            Image Image = this.pages[i];
+            Image page = this.pages[i];
             Sprite sprite = (i != index) ? this.disablePage : this.enablePage;
-            Image.sprite = sprite;
+            page.sprite = sprite;
         }
     }
 

@@ -6,7 +6,7 @@ public class PrizeController : IPrizeData, IPrizeCommand, IPrizeListener
 {
     private PrizeModel prizeModel;
 
-    private static Dictionary<string, int> packOpenAwardCategories;
+    private static Dictionary<string, int> prizeTypeIndices;
 
     private Event onOpenEvent = delegate { };
 
@@ -96,8 +96,7 @@ public class PrizeController : IPrizeData, IPrizeCommand, IPrizeListener
 
     public void Open()
     {
-        bool flag = this.CheckPrize();
-        if (flag)
+        if (this.CheckPrize())
         {
             int requireCandy = this.GetRequireCandy();
             this.PlayerCommand.RemoveCandy(requireCandy);
@@ -106,23 +105,22 @@ public class PrizeController : IPrizeData, IPrizeCommand, IPrizeListener
             string prizeType = this.GetPrizeType();
             string prizeName = this.GetPrizeName();
             int prizeCount = this.GetPrizeCount();
-            string text = prizeType;
-            if (text != null)
+            if (prizeType != null)
             {
                 Dictionary<string, int> dictionary;
-                if (PrizeController.packOpenAwardCategories == null)
+                if (PrizeController.prizeTypeIndices == null)
                 {
                     dictionary = new Dictionary<string, int>(2);
                     dictionary.Add("money", 0);
                     dictionary.Add("character", 1);
-                    PrizeController.packOpenAwardCategories = dictionary;
+                    PrizeController.prizeTypeIndices = dictionary;
                 }
-                int num;
-                if (PrizeController.packOpenAwardCategories.TryGetValue(text, out num))
+                int prizeTypeIndex;
+                if (PrizeController.prizeTypeIndices.TryGetValue(prizeType, out prizeTypeIndex))
                 {
-                    if (num != 0)
+                    if (prizeTypeIndex != 0)
                     {
-                        if (num == 1)
+                        if (prizeTypeIndex == 1)
                         {
                             this.CharacterCommand.Add(prizeName);
                         }

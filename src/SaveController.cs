@@ -12,8 +12,8 @@ public class SaveController : ISaveCommand
         try
         {
             binaryFormatter.Serialize(memoryStream, value);
-            string str = Convert.ToBase64String(memoryStream.ToArray());
-            PlayerPrefs.SetString(key, str);
+            string encoded = Convert.ToBase64String(memoryStream.ToArray());
+            PlayerPrefs.SetString(key, encoded);
         }
         finally
         {
@@ -27,13 +27,13 @@ public class SaveController : ISaveCommand
         bool result;
         if (PlayerPrefs.HasKey(key))
         {
-            string @string = PlayerPrefs.GetString(key);
+            string encoded = PlayerPrefs.GetString(key);
             BinaryFormatter binaryFormatter = new BinaryFormatter();
-            byte[] buffer = Convert.FromBase64String(@string);
+            byte[] buffer = Convert.FromBase64String(encoded);
             MemoryStream memoryStream = new MemoryStream(buffer);
             try
             {
-                value = (T)((object)binaryFormatter.Deserialize(memoryStream));
+                value = (T)binaryFormatter.Deserialize(memoryStream);
                 result = true;
             }
             finally

@@ -81,7 +81,7 @@ public class ScrollView : MonoBehaviour, IEventSystemHandler, IBeginDragHandler,
     private float GetStep()
     {
         int count = this.GetCount();
-        return 1f / (float)(count - 1);
+        return 1f / (count - 1);
     }
 
     private float GetPosition()
@@ -111,7 +111,7 @@ public class ScrollView : MonoBehaviour, IEventSystemHandler, IBeginDragHandler,
         int index = this.GetIndex();
         float step = this.GetStep();
         float from = this.GetPosition();
-        float to = (index > 0) ? (float)index * step : 0f;
+        float to = (index > 0) ? index * step : 0f;
         float delta = to - from;
         float value = 0f;
         while (value < 1f)

@@ -99,10 +99,10 @@ public class ShareController : IShareData, IShareCommand, IShareListener
     {
         int width = Screen.width;
         int height = Screen.height;
-        Texture2D texture2D = new Texture2D(width, height, TextureFormat.RGB24, false);
-        texture2D.ReadPixels(new Rect(0f, 0f, (float)width, (float)height), 0, 0);
-        texture2D.Apply();
-        return texture2D;
+        Texture2D screenshot = new Texture2D(width, height, TextureFormat.RGB24, false);
+        screenshot.ReadPixels(new Rect(0f, 0f, width, height), 0, 0);
+        screenshot.Apply();
+        return screenshot;
     }
 
     public void ShareScreenshot()

@@ -87,7 +87,7 @@ public class TutorialHouseView : View
       float lerp = curve.Evaluate(value);
       
       Vector2 sizeDelta = (from + (delta * lerp));
-      rectTransform.sizeDelta = (sizeDelta);
+      rectTransform.sizeDelta = sizeDelta;
 
       yield return null;
     }

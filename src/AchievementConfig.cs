@@ -38,10 +38,10 @@ public class AchievementConfig : ScriptableObject
     #region Methods
 
     /// <summary>
-    /// The menu label differs from the method name; the action clears the id to an empty string.
+    /// Clears the id to an empty string.
     /// </summary>
     [ContextMenu("Switch")]
-    public void Sitch()
+    public void Switch()
     {
         this.id = string.Empty;
     }

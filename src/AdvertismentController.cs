@@ -438,14 +438,14 @@ public class AdvertismentController : IAdvertismentData, IAdvertismentCommand, I
         {
             AdvertismentConfig config = ConfigData.GetAdvertismentConfig();
             var adsFrequency = config.AdsFrequency;
-            var interTime = config.InterstitialCooldown;
+            var interstitialCooldown = config.InterstitialCooldown;
             // The incentivized cooldown is seeded from the config's IncentivizedCooldown value.
-            var intentTime = config.IncentivizedCooldown;
+            var incentivizedCooldown = config.IncentivizedCooldown;
 
             advertismentModel = new AdvertismentModel();
             advertismentModel.frequency = adsFrequency;
-            advertismentModel.interstitialCooldown = interTime;
-            advertismentModel.incentivizedCooldown = intentTime;
+            advertismentModel.interstitialCooldown = interstitialCooldown;
+            advertismentModel.incentivizedCooldown = incentivizedCooldown;
 
             this.UpdateInterstitialTime();
             this.UpdateIncentivizedTime();
@@ -591,17 +591,17 @@ public class AdvertismentController : IAdvertismentData, IAdvertismentCommand, I
     private int GetUnixTime()
     {
         System.DateTime now = System.DateTime.UtcNow;
-        System.DateTime epoco = new System.DateTime(1970, 1, 1);
-        int result = (int)now.Subtract(epoco).TotalSeconds;
+        System.DateTime epoch = new System.DateTime(1970, 1, 1);
+        int result = (int)now.Subtract(epoch).TotalSeconds;
         return result;
     }
 
     private int GetUnixTime(int seconds)
     {
         System.DateTime now = System.DateTime.UtcNow;
-        System.DateTime epoco = new System.DateTime(1970, 1, 1);
+        System.DateTime epoch = new System.DateTime(1970, 1, 1);
         // With a cooldown of 300 and now at 1,700,000,000, this returns 1,700,000,300.
-        int result = (int)now.Subtract(epoco).TotalSeconds + seconds;
+        int result = (int)now.Subtract(epoch).TotalSeconds + seconds;
         return result;
     }
 

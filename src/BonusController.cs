@@ -171,16 +171,16 @@ public class BonusController : IBonusData, IBonusCommand, IBonusListener
     private int GetUnixTime()
     {
         System.DateTime now = System.DateTime.UtcNow;
-        System.DateTime epoco = new System.DateTime(1970, 1, 1);
-        int result = (int)now.Subtract(epoco).TotalSeconds;
+        System.DateTime epoch = new System.DateTime(1970, 1, 1);
+        int result = (int)now.Subtract(epoch).TotalSeconds;
         return result;
     }
 
     private int GetUnixTime(int seconds)
     {
         System.DateTime now = System.DateTime.UtcNow;
-        System.DateTime epoco = new System.DateTime(1970, 1, 1);
-        int result = (int)now.Subtract(epoco).TotalSeconds + seconds;
+        System.DateTime epoch = new System.DateTime(1970, 1, 1);
+        int result = (int)now.Subtract(epoch).TotalSeconds + seconds;
         return result;
     }
 }

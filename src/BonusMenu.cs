@@ -77,10 +77,10 @@ public class BonusMenu : Menu {
             if (!isBonus) {
                 // The reminder is scheduled only when no gift is waiting, for the time the gift is
                 // due; the gift time itself is left as it is.
-                Int32 cooldown = BonusData.GetBonusTimeLeft();
+                Int32 timeLeft = BonusData.GetBonusTimeLeft();
                 String title = "Santa Madness";
                 String message = "Ho Ho Ho! Get your gift from Santa!";
-                NotificationCommand.LocalNotification(title, message, cooldown);
+                NotificationCommand.LocalNotification(title, message, timeLeft);
             }
         }
     }
@@ -93,10 +93,10 @@ public class BonusMenu : Menu {
 
         Boolean isBonus = BonusData.CheckBonusTime();
         if (!isBonus) {
-            Int32 cooldown = BonusData.GetBonusTimeLeft();
+            Int32 timeLeft = BonusData.GetBonusTimeLeft();
             String title = "Santa Madness";
             String message = "Ho Ho Ho! Get your gift from Santa!";
-            NotificationCommand.LocalNotification(title, message, cooldown);
+            NotificationCommand.LocalNotification(title, message, timeLeft);
         }
     }
 }

@@ -17,9 +17,9 @@ public class GiftMenu : Menu
     public void Open()
     {
         // When CheckGift is true the reward menu is shown; the gift is opened either way.
-        bool isPreview = GiftData.CheckGift();
+        bool reached = GiftData.CheckGift();
 
-        if (isPreview)
+        if (reached)
         {
             Close(MenuState.Gift);
             DisplayAdditive(MenuState.GiftReward);

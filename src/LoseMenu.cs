@@ -69,7 +69,7 @@ public class LoseMenu : Menu
     public IAdvertismentCommand AdvertismentCommand { get; set; }
 
     [Inject]
-    public IPlayerListener PlayerLisetner { get; set; }
+    public IPlayerListener PlayerListener { get; set; }
 
     [Inject]
     public IGameListener GameListener { get; set; }
@@ -208,8 +208,8 @@ public class LoseMenu : Menu
     private void Listen()
     {
         GameListener.onFinish += OnFinishGame;
-        PlayerLisetner.onCandy += OnCandyChange;
-        PlayerLisetner.onTotalScore += OnTotalScoreChange;
+        PlayerListener.onCandy += OnCandyChange;
+        PlayerListener.onTotalScore += OnTotalScoreChange;
         AdvertismentListener.onRewardedVideoComplete += OnRewardedVideo;
     }
 

@@ -108,8 +108,8 @@ public class MenuManager : ContextView
 
     private void LoadState()
     {
-        IEnumerator state = StateRoutine();
-        StartCoroutine(state);
+        IEnumerator routine = StateRoutine();
+        StartCoroutine(routine);
     }
     
     private IEnumerator StateRoutine()

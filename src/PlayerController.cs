@@ -66,8 +66,8 @@ public class PlayerController : IPlayerData, IPlayerCommand, IPlayerListener
         int signupTime = playerModel.signupTime;
 
         var now = System.DateTime.UtcNow;
-        var unixTime = new System.DateTime(1970, 1, 1);
-        var signup = unixTime.AddSeconds(signupTime);
+        var epoch = new System.DateTime(1970, 1, 1);
+        var signup = epoch.AddSeconds(signupTime);
 
         // Whole days are rounded down. A signup 36 hours ago gives 1.
         return now.Subtract(signup).Days;
@@ -106,7 +106,7 @@ public class PlayerController : IPlayerData, IPlayerCommand, IPlayerListener
         prevBestScore = playerModel.bestScore;
         // The best score never decreases and never goes below zero. For example, with a previous
         // best of 50, passing 30 keeps it at 50.
-        playerModel.bestScore = Mathf.Max(new int[] {0, prevBestScore, value});
+        playerModel.bestScore = Mathf.Max(0, prevBestScore, value);
 
         // The model is saved before listeners run, so a handler that reads the getters sees the
         // stored value.
@@ -274,8 +274,8 @@ public class PlayerController : IPlayerData, IPlayerCommand, IPlayerListener
     int GetUnixTime()
     {
         var now = System.DateTime.UtcNow;
-        var unixTime = new System.DateTime(1970, 1, 1);
+        var epoch = new System.DateTime(1970, 1, 1);
         // Fractional seconds are dropped by the int cast.
-        return (int) now.Subtract(unixTime).TotalSeconds;
+        return (int) now.Subtract(epoch).TotalSeconds;
     }
 }

@@ -37,8 +37,8 @@ public class PrizeMenu : Menu
     {
         // The reward screen is shown only when a prize is available, yet the delayed open below is
         // started either way.
-        var prize = PrizeData.CheckPrize();
-        if (prize)
+        var hasPrize = PrizeData.CheckPrize();
+        if (hasPrize)
         {
             Close(MenuState.Prize);
             DisplayAdditive(MenuState.PrizeReward);
@@ -73,10 +73,10 @@ public class PrizeMenu : Menu
     private void Load()
     {
         var candy = PlayerData.GetCandy();
-        var requirecCandy = PrizeData.GetRequireCandy();
+        var requiredCandy = PrizeData.GetRequireCandy();
 
         this.candy.text = candy.ToString();
-        this.requireCandy.text = string.Format("OPEN {0}", requirecCandy);
+        this.requireCandy.text = string.Format("OPEN {0}", requiredCandy);
     }
 
     private void Listen()

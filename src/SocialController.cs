@@ -257,7 +257,7 @@ public class SocialController : ISocialData, ISocialCommand, ISocialListener
 
 		int target = achievementConfig.Target;
 
-		float percentage = ((float)value / (float)target) * 100f;
+		float percentage = (float)value / target * 100f;
 	
 #if UNITY_ANDROID
 		if (CheckGooglePlay())
@@ -330,9 +330,9 @@ public class SocialController : ISocialData, ISocialCommand, ISocialListener
 
 	void Load()
 	{
-		bool filed = SaveCommand.Load(SocialModel, out socialModel);
+		bool loaded = SaveCommand.Load(SocialModel, out socialModel);
 
-		if (!filed)
+		if (!loaded)
 		{
 			socialModel = new SocialModel();
 
@@ -452,17 +452,17 @@ public class SocialController : ISocialData, ISocialCommand, ISocialListener
 	{
 		DateTime utcTime = DateTime.UtcNow;
 
-		DateTime unixTime = new DateTime(1970, 01, 01);
+		DateTime epoch = new DateTime(1970, 01, 01);
 
-		return (int)utcTime.Subtract(unixTime).TotalSeconds;
+		return (int)utcTime.Subtract(epoch).TotalSeconds;
 	}
 
 	int GetUnixTime(int seconds)
 	{
 		DateTime utcTime = DateTime.UtcNow;
 
-		DateTime unixTime = new DateTime(1970, 01, 01);
+		DateTime epoch = new DateTime(1970, 01, 01);
 
-		return (int)utcTime.Subtract(unixTime).TotalSeconds + seconds;
+		return (int)utcTime.Subtract(epoch).TotalSeconds + seconds;
 	}
 }

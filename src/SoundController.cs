@@ -93,9 +93,9 @@ public class SoundController : ISoundData, ISoundCommand, ISoundListener
 
 	void Load()
 	{
-		bool filed = SaveCommand.Load(SoundModel, out soundModel);
+		bool loaded = SaveCommand.Load(SoundModel, out soundModel);
 
-		if (!filed)
+		if (!loaded)
 		{
 			soundModel = new SoundModel();
 			

@@ -72,7 +72,7 @@ public class SaveTests : Play
 		}
 
 		AchievementConfig achievement = data.Achievements[0];
-		achievement.Sitch();
+		achievement.Switch();
 		Assert.Equal("", achievement.ID);
 
 		Generator[] generators = data.Locations[0].Generators;
